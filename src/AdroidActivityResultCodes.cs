@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Android convention: RESULT_OK is -1 and RESULT_CANCELED is 0.
+/// </summary>
+public enum AdroidActivityResultCodes {
+
+	RESULT_OK = -1,
+	RESULT_CANCELED = 0,
+	RESULT_FIRST_USER = 1
+}

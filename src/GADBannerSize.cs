@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Starts at 1; no member has value 0, the enum default.
+/// </summary>
+public enum GADBannerSize {
+	
+	BANNER = 1,
+	SMART_BANNER = 2,
+	FULL_BANNER = 3,
+	LEADERBOARD = 4,
+	MEDIUM_RECTANGLE = 5,
+}

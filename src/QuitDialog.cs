@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public class QuitDialog : MonoBehaviour {
+	
+	public TweenScale[] tweenScale;
+	public TweenAlpha[] tweenAlpha;
+	
+	private bool activeState = false;
+	
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	
+	
+	public void Show() {
+		Time.timeScale = 0;
+		
+		gameObject.SetActive(true);
+		
+		activeState = true;
+		
+		tweenAlpha[0].enabled = true;
+		tweenAlpha[0].Play(true);
+		
+		tweenScale[0].enabled = true;
+		tweenScale[0].Play(true);
+	}
+	
+	public void OnQuit() {
+		Time.timeScale = 1;
+		
+		activeState = false;
+		
+		tweenScale[0].enabled = true;
+		tweenScale[0].Play(false);
+		
+		tweenAlpha[0].enabled = true;
+		tweenAlpha[0].Play(false);
+	}
+
+	public void OnQuitOk()
+	{
+		Application.Quit();
+	}
+	public void OnFinish() {
+		gameObject.SetActive(activeState);
+	}
+	
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class RewardDialog : MonoBehaviour {
+	
+	public TweenScale[] tweenScale;
+	public TweenAlpha[] tweenAlpha;
+
+	public static RewardDialog rewardDialog;
+
+	private bool activeState = false;
+	
+	// Use this for initialization
+	void Start () {
+
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+	
+	
+	public void Show() {
+		
+		gameObject.SetActive(true);
+		
+		activeState = true;
+		
+		tweenAlpha[0].enabled = true;
+		tweenAlpha[0].Play(true);
+		
+		tweenScale[0].enabled = true;
+		tweenScale[0].Play(true);
+	}
+	
+
+	
+	public void OnQuitOk() {
+		
+		activeState = false;
+		
+		tweenScale[0].enabled = true;
+		tweenScale[0].Play(false);
+		
+		tweenAlpha[0].enabled = true;
+		tweenAlpha[0].Play(false);
+	}
+	
+	public void OnFinish() {
+		gameObject.SetActive(activeState);
+	}
+	
+}
