@@ -14,6 +14,7 @@ public class SoundManager : MonoBehaviour {
 	{
 		audioSource = audio;
 		audioClip_s = audioClip;
+		BGM_s = BGM;
 	}
 
 	// Update is called once per frame
@@ -32,8 +33,10 @@ public class SoundManager : MonoBehaviour {
 	}
 
 	public static void BGMStop() {
+		BGM_s.Stop();
 	}
 
 	public static void BGMPlay() {
+		BGM_s.Play();
 	}
 }
