@@ -30,7 +30,6 @@ public static class SceneBuilder {
 		GameObject soundObj = Make("SoundManager", null);
 		AudioSource sfx = soundObj.AddComponent<AudioSource>();
 		AudioSource music = Make("Music", soundObj.transform).AddComponent<AudioSource>();
-		music.clip = new AudioClip("bgm");
 		SoundManager sound = soundObj.AddComponent<SoundManager>();
 		sound.BGM = music;
 		string[] clips = {"gold", "poison", "hit", "button", "gameover", "boxopen", "reveal", "shopitem"};
@@ -146,7 +145,6 @@ public static class SceneBuilder {
 		present.shopManager = shop;
 		GameObject box = Make("Box", present.transform);
 		present.boxSprite = Make("BoxSprite", box.transform).AddComponent<UISprite>();
-		present.boxSprite.spriteName = "box";
 		Button("PresentOpen", box.transform, present, "OnPurchase", null);
 		// The burst's end reveals the character.
 		present.boxParticle = Make("BoxParticle", present.transform);
@@ -169,7 +167,6 @@ public static class SceneBuilder {
 		uiManager.shopManager = shop;
 		uiManager.tweenColor = new TweenColor[] {glow};
 		uiManager.shopRotation = new TweenRotation[] {rock};
-		uiManager.quitDialog = quit;
 		uiManager.rewardBtn = rewardBtn;
 		uiManager.tutorial = tutorialLabel.gameObject;
 		uiManager.timer = timerLabel.gameObject;

@@ -31,7 +31,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public bool mute;
-		public AudioClip clip;
 
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
 		{

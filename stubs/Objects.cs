@@ -20,7 +20,6 @@ namespace UnityEngine
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original); }
 		public static void Destroy(Object obj, float t = 0f) { Engine.Destroy((GameObject)obj, t); }
@@ -94,8 +93,10 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { Send(methodName, new object[0]); }
 		public void SendMessage(string methodName, object value) { Send(methodName, new object[] { value }); }
 
+		// As in Unity, an inactive object gets no message.
 		void Send(string methodName, object[] args)
 		{
+			if (!activeInHierarchy) return;
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour && !c.destroyed) Engine.Invoke((MonoBehaviour)c, methodName, args);
 		}
