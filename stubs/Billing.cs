@@ -3,6 +3,7 @@
 // store (IAPXT and its event args) and OpenIAB's OnePF types. Nothing is ever bought.
 using System;
 using U3DXT.iOS.Native.StoreKit;
+using UnityEngine;
 
 public class SA_Singleton<T> where T : new()
 {
@@ -18,12 +19,12 @@ public class AndroidInventory
 public class AndroidInAppPurchaseManager
 {
 	public AndroidInventory inventory = new AndroidInventory();
-	public void purchase(string productId) { Console.WriteLine("[billing] purchase " + productId + " refused: unpaid"); }
+	public void purchase(string productId) { Host.Say("billing", "purchase " + productId + " refused: unpaid"); }
 }
 
 public class AndroidMessage
 {
-	public static void Create(string title, string message) { Console.WriteLine("[dialog] " + title + ": " + message); }
+	public static void Create(string title, string message) { Host.Say("dialog", title + ": " + message); }
 }
 
 public static class GPaymnetManagerExample
@@ -33,11 +34,11 @@ public static class GPaymnetManagerExample
 	public static void init()
 	{
 		isInited = true;
-		Console.WriteLine("[billing] init");
+		Host.Say("billing", "init");
 	}
 
-	public static void consume(string productId) { Console.WriteLine("[billing] consume " + productId); }
-	public static void RestoreIAB() { Console.WriteLine("[billing] restore"); }
+	public static void consume(string productId) { Host.Say("billing", "consume " + productId); }
+	public static void RestoreIAB() { Host.Say("billing", "restore"); }
 }
 
 namespace OnePF
@@ -107,6 +108,6 @@ namespace U3DXT.iOS.IAP
 		public static bool HasBought(string productId) { return false; }
 		// No store answers here, so no product is known.
 		public static SKProduct GetProduct(string productId) { return null; }
-		public static void ShowStore(string appId) { Console.WriteLine("[billing] store page " + appId); }
+		public static void ShowStore(string appId) { Host.Say("billing", "store page " + appId); }
 	}
 }

@@ -2,11 +2,12 @@
 // fetched video is available until it is shown; showing it tells the listener "show", then
 // "incentivized_result_complete".
 using System.Collections.Generic;
+using UnityEngine;
 
 public static class HeyzapAds
 {
 	public const int FLAG_NO_OPTIONS = 0;
-	public static void start(string publisherId, int options) { HZIncentivizedAd.Say("started"); }
+	public static void start(string publisherId, int options) { Host.Say("ads", "started"); }
 }
 
 public static class HZIncentivizedAd
@@ -21,7 +22,7 @@ public static class HZIncentivizedAd
 	public static void fetch(string tag)
 	{
 		fetched.Add(tag);
-		Say("video fetched: " + tag);
+		Host.Say("ads", "video fetched: " + tag);
 	}
 
 	public static bool isAvailable(string tag) { return fetched.Contains(tag); }
@@ -29,23 +30,21 @@ public static class HZIncentivizedAd
 	public static void show(string tag)
 	{
 		if (!fetched.Remove(tag)) return;
-		Say("video shown: " + tag);
+		Host.Say("ads", "video shown: " + tag);
 		if (listener == null) return;
 		listener("show", tag);
 		listener("incentivized_result_complete", tag);
 	}
-
-	internal static void Say(string text) { System.Console.WriteLine("[ads] " + text); }
 }
 
 public static class HZBannerAd
 {
 	public const string POSITION_BOTTOM = "bottom";
-	public static void show(string position) { HZIncentivizedAd.Say("banner shown: " + position); }
-	public static void hide() { HZIncentivizedAd.Say("banner hidden"); }
+	public static void show(string position) { Host.Say("ads", "banner shown: " + position); }
+	public static void hide() { Host.Say("ads", "banner hidden"); }
 }
 
 public static class HZInterstitialAd
 {
-	public static void show(string tag) { HZIncentivizedAd.Say("interstitial shown: " + tag); }
+	public static void show(string tag) { Host.Say("ads", "interstitial shown: " + tag); }
 }

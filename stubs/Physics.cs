@@ -100,11 +100,11 @@ namespace UnityEngine
 			foreach (Collider a in all)
 			{
 				if (a.gameObject.rigidbody == null) continue;
+				Vector3 amin, amax, bmin, bmax;
+				a.WorldBox(out amin, out amax);
 				foreach (Collider b in all)
 				{
 					if (b.gameObject == a.gameObject || !On(a) || !On(b)) continue;
-					Vector3 amin, amax, bmin, bmax;
-					a.WorldBox(out amin, out amax);
 					b.WorldBox(out bmin, out bmax);
 					if (amin.x >= bmax.x || bmin.x >= amax.x || amin.y >= bmax.y || bmin.y >= amax.y || amin.z >= bmax.z || bmin.z >= amax.z) continue;
 					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b);

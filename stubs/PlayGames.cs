@@ -15,7 +15,7 @@ namespace GooglePlayGames
 		public static void Activate()
 		{
 			if (!(Social.Active is PlayGamesPlatform)) Social.Active = new PlayGamesPlatform();
-			Console.WriteLine("[games] activated");
+			Host.Say("games", "activated");
 		}
 
 		public ILocalUser localUser { get { return user; } }
@@ -24,14 +24,14 @@ namespace GooglePlayGames
 		{
 			long old;
 			if (!best.TryGetValue(board, out old) || score > old) best[board] = score;
-			Console.WriteLine("[games] score " + score + " reported to " + board);
+			Host.Say("games", "score " + score + " reported to " + board);
 			callback(true);
 		}
 
 		public void ShowLeaderboardUI(string board)
 		{
 			long score;
-			Console.WriteLine("[games] leaderboard " + board + ": " + (best.TryGetValue(board, out score) ? "best " + score : "no scores"));
+			Host.Say("games", "leaderboard " + board + ": " + (best.TryGetValue(board, out score) ? "best " + score : "no scores"));
 		}
 
 		class User : ILocalUser
@@ -41,7 +41,7 @@ namespace GooglePlayGames
 			public void Authenticate(Action<bool> callback)
 			{
 				authenticated = true;
-				Console.WriteLine("[games] signed in");
+				Host.Say("games", "signed in");
 				callback(true);
 			}
 		}
