@@ -21,11 +21,13 @@ public static class SceneBuilder {
 
 		new GameObject("IAPManager").AddComponent<IAPManager>();
 		new GameObject("GoogleMobileAdsDemoScript").AddComponent<GoogleMobileAdsDemoScript>();
-		new GameObject("PluginMgr_Android").AddComponent<PluginMgr_Android>();
-		new GameObject("TelbetorAndroid").AddComponent<TelbetorAndroid>();
 	}
 
 	static void BuildMain() {
+		// The Android activity sends its messages to these two by name while the game runs.
+		new GameObject("PluginMgr_Android").AddComponent<PluginMgr_Android>();
+		new GameObject("TelbetorAndroid").AddComponent<TelbetorAndroid>();
+
 		// Sounds, in the order the PlaySound calls index them.
 		GameObject soundObj = Make("SoundManager", null);
 		AudioSource sfx = soundObj.AddComponent<AudioSource>();

@@ -475,13 +475,21 @@ public class JobTests
 	[Fact]
 	public void J21_JavaMessagesAreKept()
 	{
-		using (Game g = new Game(1))
+		using (Game g = new Game())
 		{
-			g.Find("PluginMgr_Android").SendMessage("CallFunctionName", "hello");
-			Assert.Equal("hello", Game.Field<string>(g.Find("PluginMgr_Android").GetComponent<PluginMgr_Android>(), "strLabelReceiveMessage"));
-			g.Find("TelbetorAndroid").SendMessage("ToUnity", "world");
-			Assert.Equal("world", Game.Field<string>(g.Find("TelbetorAndroid").GetComponent<TelbetorAndroid>(), "str"));
+			SendJava(g, "hello", "world");
+			g.Run();
+			Retry(g);
+			SendJava(g, "again", "there");
 		}
+	}
+
+	static void SendJava(Game g, string call, string toUnity)
+	{
+		g.Find("PluginMgr_Android").SendMessage("CallFunctionName", call);
+		Assert.Equal(call, Game.Field<string>(g.Find("PluginMgr_Android").GetComponent<PluginMgr_Android>(), "strLabelReceiveMessage"));
+		g.Find("TelbetorAndroid").SendMessage("ToUnity", toUnity);
+		Assert.Equal(toUnity, Game.Field<string>(g.Find("TelbetorAndroid").GetComponent<TelbetorAndroid>(), "str"));
 	}
 
 	[Fact]
