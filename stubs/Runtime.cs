@@ -8,11 +8,13 @@ namespace UnityEngine
 {
 	internal static class Host
 	{
-		public static void Say(string tag, string text) { Console.WriteLine("[" + tag + "] " + text); }
+		// One call stays one line: a line break is printed as \n.
+		public static void Say(string tag, string text) { Console.WriteLine("[" + tag + "] " + text.Replace("\n", "\\n")); }
+		// Only a screenshot's Base64 is this long.
 		public static string Short(object value)
 		{
 			string s = Convert.ToString(value);
-			return s.Length > 80 ? "<" + s.Length + " chars>" : s;
+			return s.Length > 200 ? "<" + s.Length + " chars>" : s;
 		}
 	}
 

@@ -399,14 +399,14 @@ public class JobTests
 		{
 			g.Run();
 			g.Click("Share");
-			string link = "\nhttps://play.google.com/store/apps/details?id=com.telbetor.thebranch";
-			string message = Localize.LocalizeData_static[4].GetLocalizeString() + Text(g, "Score") + Localize.LocalizeData_static[5].GetLocalizeString() + link;
-			Assert.Matches(@"\[java\] StartShareIntentMedia\(The Branch, <" + message.Length + @" chars>, , <\d+ chars>, \)", g.Output);
-			PresentDialog.Last_Character = "Character 5";
-			g.UI.OnShareChar();
-			g.Frames(1);
-			message = Localize.LocalizeData_static[6].GetLocalizeString() + "Character 5" + Localize.LocalizeData_static[7].GetLocalizeString() + link;
-			Assert.Contains("[java] StartShareIntentMedia(The Branch, <" + message.Length + " chars>", g.Output);
+			const string linkThenImage = @"\nhttps://play.google.com/store/apps/details?id=com.telbetor.thebranch, , <";
+			Assert.Matches(Regex.Escape("[java] StartShareIntentMedia(The Branch, I scored " + Text(g, "Score") + " on the branch!" + linkThenImage) + @"\d+ chars>, \)", g.Output);
+			g.UI.presentDialog.Show();
+			g.Frames(30);
+			g.Click("PresentOpen");
+			g.Frames(70);
+			g.Click("ShareChar");
+			Assert.Contains("[java] StartShareIntentMedia(The Branch, I got " + Text(g, "PresentName") + "!" + linkThenImage, g.Output);
 		}
 	}
 
