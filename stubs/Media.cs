@@ -1,8 +1,6 @@
 // Stand-in for UnityEngine's renderers and media, with nothing drawn: Material, MeshRenderer, Camera,
 // AudioClip (a named blank), AudioSource (prints what is heard), Texture2D (a real PNG of its
 // pixels), and GUI/GUILayout only as far as IAPManager's OnGUILog compiles them.
-using System;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Text;
@@ -12,8 +10,8 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
+		// Nothing is drawn, so no shader reads the value.
+		public void SetFloat(string propertyName, float value) { }
 	}
 
 	public class MeshRenderer : Component
@@ -62,12 +60,8 @@ namespace UnityEngine
 			rgb = new byte[width * height * 3];
 		}
 
-		// The screen is blank (black).
-		public void ReadPixels(Rect source, int destX, int destY)
-		{
-			for (int y = destY; y < Math.Min(height, destY + (int)source.height); y++)
-				Array.Clear(rgb, (y * width + destX) * 3, Math.Min(width - destX, (int)source.width) * 3);
-		}
+		// The screen is blank (black), as a new texture already is.
+		public void ReadPixels(Rect source, int destX, int destY) { }
 
 		public byte[] EncodeToPNG()
 		{
