@@ -67,6 +67,13 @@ public class Game : IDisposable
 		Frames(1);
 	}
 
+	// Once the game-over panel is in, Retry reloads Main.
+	public void Retry()
+	{
+		Frames(31);
+		Click("Retry");
+	}
+
 	// Taps to start and runs, without turning, until the run ends.
 	public void Run()
 	{

@@ -15,12 +15,6 @@ public class JobTests
 		return null;
 	}
 
-	static void Retry(Game g)
-	{
-		g.Frames(31);
-		g.Click("Retry");
-	}
-
 	[Fact]
 	public void J1_BootLoadsMainOnceWithThePluginsStarted()
 	{
@@ -72,7 +66,7 @@ public class JobTests
 			g.Frames(80);
 			Assert.Null(g.Find("Tutorial(Clone)"));
 			g.Run();
-			Retry(g);
+			g.Retry();
 			g.Click("Tap");
 			Assert.Null(g.Find("Tutorial(Clone)"));
 		}
@@ -175,7 +169,7 @@ public class JobTests
 			Assert.Equal(new Vector3(100, 100, 20), g.Find("Player").transform.localScale);
 			Assert.Null(g.Find("Reward"));
 
-			Retry(g);
+			g.Retry();
 			g.Run();
 			bool isNew = PlayerInfo.GetBestScore() > best;
 			Assert.Equal(isNew ? "New best!" : "Best " + best, Text(g, "Best"));
@@ -192,7 +186,7 @@ public class JobTests
 			g.Click("Retry");
 			g.Frames(1);
 			Assert.True(PlayerMovement.isGameOver);
-			Retry(g);
+			g.Retry();
 			Assert.False(PlayerMovement.isGameOver);
 			Assert.Null(g.Find("GameOver"));
 		}
@@ -327,7 +321,7 @@ public class JobTests
 			for (int i = 0; i < 3; i++)
 			{
 				g.Run();
-				Retry(g);
+				g.Retry();
 			}
 			g.Run();
 			Assert.Null(g.Find("PresentDialog"));
@@ -479,7 +473,7 @@ public class JobTests
 		{
 			SendJava(g, "hello", "world");
 			g.Run();
-			Retry(g);
+			g.Retry();
 			SendJava(g, "again", "there");
 		}
 	}

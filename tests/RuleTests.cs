@@ -64,8 +64,7 @@ public class RuleTests
 			{
 				g.Run();
 				Assert.Null(g.Find("Reward"));
-				g.Frames(31);
-				g.Click("Retry");
+				g.Retry();
 			}
 			HZIncentivizedAd.setDisplayListener(null);
 			HZIncentivizedAd.show("default");
@@ -89,8 +88,7 @@ public class RuleTests
 			g.Run();
 			Assert.NotNull(g.Find("PresentDialog"));
 			g.Click("PresentClose");
-			g.Frames(31);
-			g.Click("Retry");
+			g.Retry();
 			g.Run();
 			Assert.Null(g.Find("PresentDialog"));
 		}
