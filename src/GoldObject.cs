@@ -19,7 +19,9 @@ public class GoldObject : MonoBehaviour {
 
 	void OnDestroy()
 	{
-		// The particle is reparented to the grandparent first, so the effect outlives this object.
+		// The particle is reparented to the grandparent first, so the effect outlives this object;
+		// not when the grandparent goes too (its cube flies off, the level unloads).
+		if(transform.parent.parent == null) return;
 		particle.transform.parent = transform.parent.parent;
 		particle.gameObject.SetActive(true);
 	}

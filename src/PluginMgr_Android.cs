@@ -17,7 +17,7 @@ public class PluginMgr_Android : MonoBehaviour {
 		_Init();
 	}	
 	
-	void Destroy() {
+	void OnDestroy() {
 		if(null != _AndroidpluginObj) {
 			_AndroidpluginObj.Dispose();
 		}

@@ -287,6 +287,7 @@ public class UIMananger : MonoBehaviour {
 		PluginMgr_Android.ShareMedia("The Branch", Localize.LocalizeData_static[(int)LocalizeSTRING.MY_SCORE_DES].GetLocalizeString() + playerMovement.scoreLabel.text + Localize.LocalizeData_static[(int)LocalizeSTRING.MY_SCORE_DES_1].GetLocalizeString() + 
 		                                                                 "\nhttps://play.google.com/store/apps/details?id=com.telbetor.thebranch", 
 			                                                             screenShot );
+		Destroy(screenShot);
 	}
 
 	IEnumerator TakeSnapshot_char(int width, int height) 
@@ -299,6 +300,7 @@ public class UIMananger : MonoBehaviour {
 		PluginMgr_Android.ShareMedia("The Branch", Localize.LocalizeData_static[(int)LocalizeSTRING.MY_CHARACTER_SHARE_DES].GetLocalizeString() + PresentDialog.Last_Character + Localize.LocalizeData_static[(int)LocalizeSTRING.MY_CHARACTER_SHARE_DES_1].GetLocalizeString() + 
 		                             "\nhttps://play.google.com/store/apps/details?id=com.telbetor.thebranch", 
 		                             screenShot_char );
+		Destroy(screenShot_char);
 	}
 
 	public void OnRemoveAds()

@@ -22,7 +22,12 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original); }
-		public static void Destroy(Object obj, float t = 0f) { Engine.Destroy((GameObject)obj, t); }
+		public static void Destroy(Object obj, float t = 0f)
+		{
+			// An asset such as a texture goes at once.
+			if (obj is GameObject) Engine.Destroy((GameObject)obj, t);
+			else obj.destroyed = true;
+		}
 		public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow((GameObject)obj); }
 
