@@ -79,7 +79,7 @@ static class Program
 	static void Labels(Transform t)
 	{
 		if (!t.gameObject.activeSelf) return;
-		NGUILabel label = t.GetComponent<NGUILabel>();
+		UILabel label = t.GetComponent<UILabel>();
 		if (label != null && label.enabled && label.alpha > 0) Console.WriteLine("  " + t.name + ": " + label.text);
 		foreach (Transform child in t) Labels(child);
 	}

@@ -16,7 +16,7 @@ public class Localize : MonoBehaviour {
 	public class LocalizeData
 	{
 		public string key;
-		public NGUILabel label;
+		public UILabel label;
 		public string english;
 		public string french;
 		public string korean;
@@ -56,7 +56,7 @@ public class Localize : MonoBehaviour {
 		/// The *_font fields are indices into the font array set on Localize, and each must be in
 		/// range.
 		/// </summary>
-		public void SetFont(NGUILabel _label)
+		public void SetFont(UILabel _label)
 		{
 			if (Localize.GetSystemLanguage() == SystemLanguage.French) {
 				_label.font = Localize.font_s[french_font];

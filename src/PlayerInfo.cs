@@ -21,7 +21,7 @@ public class PlayerInfo : MonoBehaviour {
 	
 	private static bool SOUND_ON;
 
-	public NGUILabel[] labels; // 0.gold
+	public UILabel[] labels; // 0.gold
 
 	public AudioSource[] audioSources;
 

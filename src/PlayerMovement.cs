@@ -18,7 +18,7 @@ public class PlayerMovement : MonoBehaviour
 	public static float OffSet_Z;
 	
 	public static float RotationAngle = 90;
-	public NGUILabel scoreLabel;
+	public UILabel scoreLabel;
 	public Material cubeMat;
 	public GameObject[] playerPoints;
 
@@ -233,7 +233,7 @@ public class PlayerMovement : MonoBehaviour
 
 	public Color originColor;
 
-	public NGUILabel bestLabel;
+	public UILabel bestLabel;
 
 	public void OnClickRetry()
 	{

@@ -11,7 +11,7 @@ public class PresentDialog : MonoBehaviour {
 
 	public GameObject[] objects; // 0: box, 1: character
 
-	public NGUILabel[] labels;
+	public UILabel[] labels;
 
 	private bool activeState = false;
 	

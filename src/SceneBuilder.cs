@@ -43,12 +43,12 @@ public static class SceneBuilder {
 		UIMananger uiManager = ui.gameObject.AddComponent<UIMananger>();
 		PlayerMovement movement = Make("Rig", null).AddComponent<PlayerMovement>();
 
-		NGUILabel scoreLabel = Label("Score", ui, "0");
-		NGUILabel goldLabel = Label("Gold", ui, "0");
+		UILabel scoreLabel = Label("Score", ui, "0");
+		UILabel goldLabel = Label("Gold", ui, "0");
 
 		// The whole screen is the tap button; its label fades when a run starts.
 		GameObject tap = Button("Tap", ui, uiManager, "OnClickBtn", null);
-		NGUILabel tapLabel = Label("TapLabel", tap.transform, "");
+		UILabel tapLabel = Label("TapLabel", tap.transform, "");
 		TweenAlpha tapFade = Tween<TweenAlpha>(tapLabel.gameObject, 0.5f, false, null, null);
 		tapFade.to = 0;
 
@@ -68,8 +68,8 @@ public static class SceneBuilder {
 		GameObject over = Make("GameOver", ui);
 		TweenPosition overSlide = Tween<TweenPosition>(over, 0.5f, true, movement, "OnFinishiUI");
 		overSlide.from = new Vector3(0, 400, 0);
-		NGUILabel overTitle = Label("GameOverTitle", over.transform, "");
-		NGUILabel bestLabel = Label("Best", over.transform, "");
+		UILabel overTitle = Label("GameOverTitle", over.transform, "");
+		UILabel bestLabel = Label("Best", over.transform, "");
 		Button("Retry", over.transform, movement, "OnClickRetry", "btn_retry");
 		Button("Share", over.transform, uiManager, "OnClickShare", "btn_share");
 		GameObject rewardBtn = Button("Reward", over.transform, uiManager, "OnClickReward", "btn_reward");
@@ -81,12 +81,12 @@ public static class SceneBuilder {
 		fadeIn.from = 0;
 		fadeIn.to = 0.6f;
 
-		NGUILabel tutorialLabel = Label("Tutorial", ui, "");
+		UILabel tutorialLabel = Label("Tutorial", ui, "");
 		TweenAlpha tutorialFade = Tween<TweenAlpha>(tutorialLabel.gameObject, 2f, true, uiManager, "OnTutorialEnd");
 		tutorialFade.to = 0;
 		tutorialLabel.gameObject.SetActive(false);
 
-		NGUILabel timerLabel = Label("Timer", ui, "3");
+		UILabel timerLabel = Label("Timer", ui, "3");
 		TweenScale countdown = Tween<TweenScale>(timerLabel.gameObject, 3f, true, uiManager, "OnTweenEndTimer");
 		countdown.from = new Vector3(2, 2, 2);
 		timerLabel.gameObject.SetActive(false);
@@ -108,7 +108,7 @@ public static class SceneBuilder {
 			shop.items[k] = item;
 		}
 		shop.middlePoint = Make("Middle", shopPanel.transform).transform;
-		shop.labels = new NGUILabel[] {Label("ShopNameKorean", shopPanel.transform, ""), Label("ShopCount", shopPanel.transform, ""), Label("ShopName", shopPanel.transform, "")};
+		shop.labels = new UILabel[] {Label("ShopNameKorean", shopPanel.transform, ""), Label("ShopCount", shopPanel.transform, ""), Label("ShopName", shopPanel.transform, "")};
 		shop.labels[0].gameObject.SetActive(false);
 		shop.playBtn = Button("ShopPlay", shopPanel.transform, shop, "OnSelectItem", null);
 		Button("ShopClose", shopPanel.transform, shop, "OnQuit", null);
@@ -131,14 +131,14 @@ public static class SceneBuilder {
 		QuitDialog quit = Dialog<QuitDialog>("QuitDialog", ui, "OnFinish", out scale, out alpha);
 		quit.tweenScale = new TweenScale[] {scale};
 		quit.tweenAlpha = new TweenAlpha[] {alpha};
-		NGUILabel quitLabel = Label("QuitText", quit.transform, "");
+		UILabel quitLabel = Label("QuitText", quit.transform, "");
 		Button("QuitOk", quit.transform, quit, "OnQuitOk", null);
 		Button("QuitCancel", quit.transform, quit, "OnQuit", null);
 
 		RewardDialog reward = Dialog<RewardDialog>("RewardDialog", ui, "OnFinish", out scale, out alpha);
 		reward.tweenScale = new TweenScale[] {scale};
 		reward.tweenAlpha = new TweenAlpha[] {alpha};
-		NGUILabel rewardLabel = Label("RewardText", reward.transform, "");
+		UILabel rewardLabel = Label("RewardText", reward.transform, "");
 		Button("RewardOk", reward.transform, reward, "OnQuitOk", null);
 
 		PresentDialog present = Dialog<PresentDialog>("PresentDialog", ui, "OnFinishTween", out scale, out alpha);
@@ -157,7 +157,7 @@ public static class SceneBuilder {
 		Button("PresentPlay", character.transform, present, "OnPlay", null);
 		Button("ShareChar", character.transform, uiManager, "OnShareChar", null);
 		present.objects = new GameObject[] {box, character};
-		present.labels = new NGUILabel[] {Label("PresentName", present.transform, ""), Label("PresentNew", present.transform, ""), Label("PresentHave", present.transform, "")};
+		present.labels = new UILabel[] {Label("PresentName", present.transform, ""), Label("PresentNew", present.transform, ""), Label("PresentHave", present.transform, "")};
 		Button("PresentClose", present.transform, present, "OnQuit", null);
 		shop.presentDialog = present;
 
@@ -216,7 +216,7 @@ public static class SceneBuilder {
 		creator.baseObject = new CubeObject[] {PathCube(track.transform), Twig(track.transform)};
 
 		PlayerInfo info = Make("PlayerInfo", null).AddComponent<PlayerInfo>();
-		info.labels = new NGUILabel[] {goldLabel};
+		info.labels = new UILabel[] {goldLabel};
 		info.audioSources = new AudioSource[] {sfx, music};
 		info.sprite_btn = new UIbuttonSprite[] {soundBtn};
 
@@ -300,8 +300,8 @@ public static class SceneBuilder {
 		return obj;
 	}
 
-	static NGUILabel Label(string name, Transform parent, string text) {
-		NGUILabel label = Make(name, parent).AddComponent<NGUILabel>();
+	static UILabel Label(string name, Transform parent, string text) {
+		UILabel label = Make(name, parent).AddComponent<UILabel>();
 		label.text = text;
 		return label;
 	}
@@ -348,7 +348,7 @@ public static class SceneBuilder {
 		return dialog;
 	}
 
-	static Localize.LocalizeData Text(NGUILabel label, string english, string french, string korean, string portuguese) {
+	static Localize.LocalizeData Text(UILabel label, string english, string french, string korean, string portuguese) {
 		Localize.LocalizeData data = new Localize.LocalizeData();
 		data.label = label;
 		data.english = english;

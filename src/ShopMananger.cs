@@ -18,7 +18,7 @@ public class ShopMananger : MonoBehaviour {
 
 	public UIMananger uiMananger;
 
-	public NGUILabel[] labels; // 0: selectChracter name; 1:all buy count; 2: selectChracter name
+	public UILabel[] labels; // 0: selectChracter name; 1:all buy count; 2: selectChracter name
 
 	public SettingDialog settingDialog;
 

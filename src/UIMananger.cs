@@ -20,8 +20,8 @@ public class UIMananger : MonoBehaviour {
 
 	public GameObject[] screenShotObjects;
 
-	public NGUILabel logLabel;
-	public static NGUILabel LOG_LABEL;
+	public UILabel logLabel;
+	public static UILabel LOG_LABEL;
 
 	public static bool isFirstTimePresentEnable = true;
 	public GameObject rewardBtn;

@@ -13,7 +13,7 @@ public class UIWidget : MonoBehaviour
 	public float alpha { get { return color.a; } set { color.a = value; } }
 }
 
-public class NGUILabel : UIWidget
+public class UILabel : UIWidget
 {
 	public string text = "";
 	public UIFont font;

@@ -7,7 +7,7 @@ using Xunit;
 // One test a job of the game, each from the boot level.
 public class JobTests
 {
-	static string Text(Game g, string label) { return g.Find(label).GetComponent<NGUILabel>().text; }
+	static string Text(Game g, string label) { return g.Find(label).GetComponent<UILabel>().text; }
 
 	static string ModelName(Game g)
 	{
@@ -247,7 +247,7 @@ public class JobTests
 			int key = int.Parse(name.Substring("Character ".Length)) - 1;
 			Assert.InRange(key, 1, 85);
 			Assert.True(PlayerInfo.IsHaveItem(key));
-			Assert.True(g.Find("PresentNew").GetComponent<NGUILabel>().enabled);
+			Assert.True(g.Find("PresentNew").GetComponent<UILabel>().enabled);
 			g.Click("PresentPlay");
 			g.Frames(30);
 			Assert.Equal(key, PlayerPrefs.GetInt("last_select_item_v00"));
@@ -454,7 +454,7 @@ public class JobTests
 			using (Game g = new Game())
 			{
 				Assert.Equal("탭하여 시작", Text(g, "TapLabel"));
-				Assert.Equal("Korean", g.Find("TapLabel").GetComponent<NGUILabel>().font.name);
+				Assert.Equal("Korean", g.Find("TapLabel").GetComponent<UILabel>().font.name);
 				g.Click("Shop");
 				g.Frames(1);
 				Assert.Equal("캐릭터 1", Text(g, "ShopNameKorean"));
