@@ -71,11 +71,10 @@ public class CubeCreator : MonoBehaviour {
 		CubeObject.TotalCount ++;
 
 		CubeObject obj = CubeObject.Instantiate(baseObject[0]);
-		CubeObject objScript = obj as CubeObject;
 		// Grid cells are 100 units apart on every axis.
 		Vector3 position = new Vector3(_x, _y, _z) * 100;
 		obj.transform.localPosition = position;
-		objScript.realPosition = position;
+		obj.realPosition = position;
 		obj.Init();
 
 		// No obstacles are placed while state is positive (the cells after an obstacle row) or
@@ -95,10 +94,9 @@ public class CubeCreator : MonoBehaviour {
 					CubeObject tmp = CubeObject.Instantiate(baseObject[0]);
 					
 					_z ++;
-					CubeObject tmpScript = tmp as CubeObject;
 					position = new Vector3(_x, _y, _z) * 100;
 					tmp.transform.localPosition = position;
-					tmpScript.realPosition = position;
+					tmp.realPosition = position;
 					tmp.Init();
 				}
 			}

@@ -58,7 +58,6 @@ public class PlayerObject : MonoBehaviour {
 			capsuleCollider.enabled = false;
 			boxCollider.enabled = true;
 
-			Vector3 dir = coll.transform.position - transform.position; dir.z = 0;
 			playerMovement.GameOver(new Vector3(20f,100f,100f));
 		}
 	}

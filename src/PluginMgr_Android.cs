@@ -47,9 +47,8 @@ public class PluginMgr_Android : MonoBehaviour {
 	
 	private int CallIntValue() {
 		if(null != _AndroidpluginObj) {
-			int iParam = 0;
 			_AndroidpluginObj.Call("ShowTelbetorPromotion", new object[] {});			
-			return iParam;
+			return 0;
 		}		
 		return 0;
 	}
