@@ -215,7 +215,7 @@ public class PlayerMovement : MonoBehaviour
 		rotation = Quaternion.Euler(new Vector3( 0, 0, angle));
 
 
-		SoundManager.PlaySound(3, 0.5f);
+		SoundManager.PlaySound(SoundEnum.SND_MENU_BUTTON, 0.5f);
 
 		return false;
 	}
