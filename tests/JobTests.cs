@@ -16,7 +16,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J1_BootLoadsMainOnceWithThePluginsStarted()
+	public void BootLoadsMainOnceWithThePluginsStarted()
 	{
 		using (Game g = new Game())
 		{
@@ -34,7 +34,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J2_MainStartLoadsTheSavedGame()
+	public void MainStartLoadsTheSavedGame()
 	{
 		using (Game g = new Game(("best_score_v00", 7), ("last_score_v00", 3), ("player_gold_v00", 12), ("play_cnt_v00", 2), ("sound_on_v00", 1), ("item_purchase_key_5", 1), ("last_select_item_v00", 5)))
 		{
@@ -52,7 +52,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J3_TapStartsARunWithMusicAndTheTutorialOnce()
+	public void TapStartsARunWithMusicAndTheTutorialOnce()
 	{
 		using (Game g = new Game())
 		{
@@ -73,7 +73,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J4_TapTurnsTheRigAQuarterRound()
+	public void TapTurnsTheRigAQuarterRound()
 	{
 		using (Game g = new Game())
 		{
@@ -88,7 +88,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J5_TheRigRunsAndTheTrackFollows()
+	public void TheRigRunsAndTheTrackFollows()
 	{
 		using (Game g = new Game())
 		{
@@ -122,7 +122,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J6_GoldAndPoisonOnThePlayersFaceAreTaken()
+	public void GoldAndPoisonOnThePlayersFaceAreTaken()
 	{
 		// The first path cell is where the player stands; InitGold turns a pickup to a random face.
 		using (Game g = new Game())
@@ -154,7 +154,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J7_ATwigEndsTheRunAndTheBestIsSaved()
+	public void ATwigEndsTheRunAndTheBestIsSaved()
 	{
 		using (Game g = new Game())
 		{
@@ -178,7 +178,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J8_RetryReloadsOnlyOnceTheGameOverPanelIsIn()
+	public void RetryReloadsOnlyOnceTheGameOverPanelIsIn()
 	{
 		using (Game g = new Game())
 		{
@@ -193,7 +193,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J9_TheShopSelectsByDragAndPlaysAnOwnedCharacter()
+	public void TheShopSelectsByDragAndPlaysAnOwnedCharacter()
 	{
 		using (Game g = new Game(("item_purchase_key_2", 1)))
 		{
@@ -228,7 +228,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10_ThePresentRevealsAndGivesACharacter()
+	public void ThePresentRevealsAndGivesACharacter()
 	{
 		using (Game g = new Game())
 		{
@@ -256,7 +256,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J11_SettingsOpenAndClose()
+	public void SettingsOpenAndClose()
 	{
 		using (Game g = new Game())
 		{
@@ -271,7 +271,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J12_SoundButtonMutesAndButtonsSwapSprites()
+	public void SoundButtonMutesAndButtonsSwapSprites()
 	{
 		using (Game g = new Game())
 		{
@@ -293,7 +293,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J13_BackOpensTheQuitDialog()
+	public void BackOpensTheQuitDialog()
 	{
 		using (Game g = new Game())
 		{
@@ -314,7 +314,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J14_TheRewardedVideoGivesGold()
+	public void TheRewardedVideoGivesGold()
 	{
 		using (Game g = new Game(("player_gold_v00", 45)))
 		{
@@ -343,7 +343,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J15_AdsStayRemovedAndPurchasesAreAskedUnpaid()
+	public void AdsStayRemovedAndPurchasesAreAskedUnpaid()
 	{
 		using (Game g = new Game())
 		{
@@ -367,7 +367,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J16_TheLeaderboardShowsTheReportedBest()
+	public void TheLeaderboardShowsTheReportedBest()
 	{
 		using (Game g = new Game())
 		{
@@ -387,7 +387,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J17_ShareSendsTheTextAndAScreenshot()
+	public void ShareSendsTheTextAndAScreenshot()
 	{
 		using (Game g = new Game())
 		{
@@ -405,7 +405,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J18_LikeAndReviewOpenThePages()
+	public void LikeAndReviewOpenThePages()
 	{
 		using (Game g = new Game())
 		{
@@ -419,7 +419,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J19_ResumeInARunCountsDownFrozen()
+	public void ResumeInARunCountsDownFrozen()
 	{
 		using (Game g = new Game())
 		{
@@ -440,7 +440,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J20_TextFollowsTheSystemLanguage()
+	public void TextFollowsTheSystemLanguage()
 	{
 		string lang = Environment.GetEnvironmentVariable("LANG");
 		try
@@ -467,7 +467,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J21_JavaMessagesAreKept()
+	public void JavaMessagesAreKept()
 	{
 		using (Game g = new Game())
 		{
@@ -487,7 +487,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J22_MakeRelativePathDecodesEscapes()
+	public void MakeRelativePathDecodesEscapes()
 	{
 		Assert.Equal("p/a b", IAPManager.MakeRelativePath("file:///data/p", "file:///data/p/a%20b"));
 		Assert.Equal("a b", IAPManager.MakeRelativePath("file:///data/p/", "file:///data/p/a%20b"));
